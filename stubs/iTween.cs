@@ -26,7 +26,6 @@ public class iTween : MonoBehaviour
     {
         var tween = target.AddComponent<iTween>();
         tween.islocal = args["islocal"] is true;
-        tween.from = tween.islocal ? target.transform.localPosition : target.transform.position;
         tween.to = (Vector3)args["position"];
         tween.time = Convert.ToSingle(args["time"]);
         tween.oncomplete = args["oncomplete"] as string;
@@ -37,6 +36,9 @@ public class iTween : MonoBehaviour
     {
         foreach (var tween in target.components.OfType<iTween>().ToArray()) Destroy(tween);
     }
+
+    /// <summary>Starts from where the object is when the tween starts, as iTween does.</summary>
+    void Start() => from = islocal ? transform.localPosition : transform.position;
 
     /// <summary>Ends exactly on its position, then sends oncomplete.</summary>
     void Update()
