@@ -62,7 +62,8 @@ public class PatternMan : MonoBehaviour
 	
     public bool IsOppositeDir( MovementDir dir1, MovementDir dir2 )
     {
-	    // Always false, so Player never takes its reverse branch.
-	    return false;
+	    // Left and right, up and down; stop is opposite to nothing.
+	    return ( dir1 == MovementDir.left && dir2 == MovementDir.right ) || ( dir1 == MovementDir.right && dir2 == MovementDir.left )
+	        || ( dir1 == MovementDir.up && dir2 == MovementDir.down ) || ( dir1 == MovementDir.down && dir2 == MovementDir.up );
     }
 }

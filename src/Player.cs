@@ -37,6 +37,9 @@ public class Player : MonoBehaviour
 			return;
 		}
 		
+		// Counts the move's elapsed time and ends it idle on its cell.
+		if( state != State.idle ) Move();
+		
 		VerticalMove( verticalMover );  
         // Wrapping shifts the parent, keeping the local tween target valid.
         VarMan.i.CheckEdges( gameObject, verticalMover );
@@ -151,8 +154,8 @@ public class Player : MonoBehaviour
 			        print("reversing");
 			        print( elapsed );
 				        
-			        // Reversal would reuse the time already spent so the return lasts as long as
-			        // the partial move.
+			        // Reversal reuses the time already spent so the return lasts as long as the
+			        // partial move.
 			        elapsedLimit = elapsed;
 			        SetPlayerMove( dir );
 		        }

@@ -39,12 +39,33 @@ public class JobTests
 		var start = player.transform.localPosition;
 		Engine.Release( "a" );
 		Run( 40 );
+		Assert.Equal( Player.State.idle, player.state );
 		Assert.Equal( start + new Vector3( -1f, 0f ), player.transform.localPosition );
 		Engine.Release( "a" );
 		Run( 10 );
 		Engine.Release( "a" );
 		Run( 60 );
 		Assert.Equal( start + new Vector3( -3f, 0f ), player.transform.localPosition );
+	}
+
+	[Fact]
+	public void The_opposite_key_mid_move_goes_back_in_the_time_already_spent()
+	{
+		Run( 1 );
+		var player = VarMan.i.player;
+		var start = player.transform.localPosition;
+		Engine.Release( "a" );
+		Run( 15 );
+		Engine.Release( "d" );
+		var frames = 0;
+		do
+		{
+			Run( 1 );
+			frames++;
+		} while( player.state != Player.State.idle && frames < 60 );
+		// Half a move went by, so the way back takes about as long: not at once, not a whole move.
+		Assert.InRange( frames, 12, 20 );
+		Assert.Equal( start, player.transform.localPosition );
 	}
 
 	[Fact]
