@@ -37,6 +37,10 @@ public class VarMan : MonoBehaviour
 		}
 		else if ( this != _instance ) 
 		{
+			// A new level: the kept manager takes its pieces and plays it, keeping the speeds.
+			_instance.player = player;
+			_instance.playerPath = playerPath;
+			_instance.gameOver = false;
 			Destroy( gameObject );
 		}
 	}

@@ -155,17 +155,24 @@ public class JobTests
 	}
 
 	[Fact]
-	public void R_loads_a_level_and_keeps_the_managers()
+	public void After_a_win_R_loads_a_level_that_plays_with_the_kept_speeds()
 	{
-		Run( 1 );
 		var vars = VarMan.i;
-		var player = Object.FindObjectOfType<Player>();
+		Object.FindObjectOfType<ScoreMan>().scoreMax = 1f;
+		Run( 60 );
+		var oldPlayer = vars.player;
 		Engine.Release( "r" );
 		Run( 2 );
-		Assert.True( player == null );
-		Assert.NotNull( Object.FindObjectOfType<Player>() );
+		Assert.True( oldPlayer == null );
 		Assert.Same( vars, VarMan.i );
-		Assert.Same( vars, Object.FindObjectOfType<VarMan>() );
+		Assert.Equal( 4f, vars.verticalSpeed );
+
+		var player = Object.FindObjectOfType<Player>();
+		var start = player.transform.localPosition;
+		Engine.Release( "d" );
+		Run( 30 );
+		Assert.Equal( start + new Vector3( 1f, 0f ), player.transform.localPosition );
+		Assert.InRange( float.Parse( Object.FindObjectOfType<ScoreMan>().scoreText.text ), 0f, 3f );
 	}
 
 	[Fact]
