@@ -39,11 +39,9 @@ class AnimateTiledTexture : MonoBehaviour {
     while (true) {  
       index ++; 
      
-      // The continue skips the wait, so the wrap costs no frame time.
       if( index >= rows * columns ) 
       {
         index = 0;
-        continue;
       } 
        
       // x is the fractional part of index/columns, y the row; with 2 columns, index 3 gives (0.5,

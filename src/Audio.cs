@@ -5,6 +5,7 @@ public class Audio: MonoBehaviour
 {	
 	public void Play()
 	{
+		GetComponent<AudioSource>().Play();
 	}
     
     void Start()

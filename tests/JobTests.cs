@@ -189,8 +189,17 @@ public class JobTests
 			Run( 1 );
 			offsets.Add( material.mainTextureOffset );
 		}
-		Assert.Superset( new HashSet<Vector2> { new Vector2( 0.5f, 0f ), new Vector2( 0f, 0.5f ), new Vector2( 0.5f, 0.5f ) }, offsets );
+		// Every frame of the 2 x 2 sheet in turn, the first one, (0, 0), included.
+		Assert.Equal( new HashSet<Vector2> { new Vector2( 0.5f, 0f ), new Vector2( 0f, 0.5f ), new Vector2( 0.5f, 0.5f ), Vector2.zero }, offsets );
 		sheet.RestartAnimation();
 		Assert.Equal( new Vector2( 0.5f, 0f ), material.mainTextureOffset );
+	}
+
+	[Fact]
+	public void Play_plays_the_audio_source()
+	{
+		var audio = new GameObject( "Music" ).AddComponent<Audio>();
+		audio.Play();
+		Assert.True( audio.GetComponent<AudioSource>().isPlaying );
 	}
 }
