@@ -32,7 +32,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void A_released_key_steps_the_player_one_cell_and_a_key_mid_move_adds_one()
+	public void A_key_steps_the_player_one_cell_a_key_mid_move_adds_one_and_the_opposite_goes_back()
 	{
 		Run( 1 );
 		var player = VarMan.i.player;
@@ -46,14 +46,7 @@ public class JobTests
 		Engine.Release( "a" );
 		Run( 60 );
 		Assert.Equal( start + new Vector3( -3f, 0f ), player.transform.localPosition );
-	}
 
-	[Fact]
-	public void The_opposite_key_mid_move_goes_back_in_the_time_already_spent()
-	{
-		Run( 1 );
-		var player = VarMan.i.player;
-		var start = player.transform.localPosition;
 		Engine.Release( "a" );
 		Run( 15 );
 		Engine.Release( "d" );
@@ -65,7 +58,7 @@ public class JobTests
 		} while( player.state != Player.State.idle && frames < 60 );
 		// Half a move went by, so the way back takes about as long: not at once, not a whole move.
 		Assert.InRange( frames, 12, 20 );
-		Assert.Equal( start, player.transform.localPosition );
+		Assert.Equal( start + new Vector3( -3f, 0f ), player.transform.localPosition );
 	}
 
 	[Fact]
