@@ -100,9 +100,7 @@ namespace UnityEngine
             var a = body.transform.position;
             var b = other.transform.position;
             var contact = new ContactPoint { point = (a + b) * 0.5f, normal = (a - b).normalized };
-            var collision = new Collision { contacts = new[] { contact } };
-            foreach (var behaviour in body.gameObject.components.OfType<MonoBehaviour>().ToArray())
-                Send(behaviour, "OnCollisionEnter", collision);
+            body.gameObject.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { contact } });
         }
     }
 }

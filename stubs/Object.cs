@@ -1,7 +1,6 @@
 // Stand-in for Unity's object model (UnityEngine): Object, GameObject, Component, Transform,
 // MonoBehaviour and WaitForSeconds. Engine runs their frames.
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -75,9 +74,9 @@ namespace UnityEngine
         Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         /// <summary>Calls the named method, private ones too, on each behaviour of this object.</summary>
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName, params object[] args)
         {
-            foreach (var behaviour in components.OfType<MonoBehaviour>().ToArray()) Engine.Send(behaviour, methodName);
+            foreach (var behaviour in components.OfType<MonoBehaviour>().ToArray()) Engine.Send(behaviour, methodName, args);
         }
     }
 
