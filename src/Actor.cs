@@ -100,8 +100,7 @@ public class Actor : MonoBehaviour
 			// Stun runs per contact, so several contacts restart the stun timer and stack the 225
 			// force pushes.
 			Stun();
-            var norm = contact.normal;
-            GetComponent<Rigidbody>().AddForce( norm * 225 );
+            GetComponent<Rigidbody>().AddForce( contact.normal * 225 );
         }
 	}
 	

@@ -47,9 +47,8 @@ public class Player : MonoBehaviour
 	
 	void CheckEdges()
 	{
-		var go = gameObject;	
 		var areaHeight = 10f;
-		var pos = go.transform.position;
+		var pos = transform.position;
 		
 		var y = pos.y;
 		var x = pos.x;
@@ -76,20 +75,14 @@ public class Player : MonoBehaviour
 	
 	void VerticalMove( GameObject go )
 	{
-		var currentPos = go.transform.position;
-		var deltaPositin = VarMan.i.verticalVector * Time.deltaTime * VarMan.i.verticalSpeed;		
-		var newPosition = currentPos + deltaPositin;		
-		go.transform.position = newPosition;		
+		go.transform.position += VarMan.i.verticalVector * Time.deltaTime * VarMan.i.verticalSpeed;
 	}
 	
 	void Move()
 	{
 		elapsed += Time.deltaTime;
 		
-		var pos = transform.localPosition;
-		var deltaPos = dirVector * Time.deltaTime * speed;
-		var newPos = pos + deltaPos;
-		transform.localPosition = newPos;
+		transform.localPosition += dirVector * Time.deltaTime * speed;
 		
 		if( elapsed > elapsedLimit )
 		{

@@ -88,10 +88,7 @@ public class VarMan : MonoBehaviour
 	
     public void VerticalMove( GameObject go )
 	{
-		var currentPos = go.transform.position;
-		var deltaPositin = i.verticalVector * Time.deltaTime * verticalSpeed;		
-		var newPosition = currentPos + deltaPositin;		
-		go.transform.position = newPosition;		
+		go.transform.position += i.verticalVector * Time.deltaTime * verticalSpeed;
 	}
 	
 	public void CheckEdges( GameObject go, GameObject effectedGo )
