@@ -53,10 +53,10 @@ public class Actor : MonoBehaviour
         else if( state == State.outPath )
         {
             //return to path            
-            var ratio = VarMan.i.returnPathSpeed * Time.deltaTime;
+            var step = VarMan.i.returnPathSpeed * Time.deltaTime;
             // MoveTowards never overshoots, so the 0.1 snap below is always reached once the path
             // stays within speed range.
-            transform.position = Vector3.MoveTowards( transform.position, path.transform.position, ratio );            
+            transform.position = Vector3.MoveTowards( transform.position, path.transform.position, step );            
             
             if( Vector3.Distance( transform.position, path.transform.position ) < 0.1f )
             {

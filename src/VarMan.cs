@@ -91,7 +91,7 @@ public class VarMan : MonoBehaviour
 		go.transform.position += i.verticalVector * Time.deltaTime * verticalSpeed;
 	}
 	
-	public void CheckEdges( GameObject go, GameObject effectedGo )
+	public void CheckEdges( GameObject go, GameObject affectedGo )
 	{
 	    // After a loss pieces stop wrapping and can drift off the board.
 	    if( gameOver && !gameWin ) return;
@@ -124,6 +124,6 @@ public class VarMan : MonoBehaviour
 		var deltaPos = newPos - pos;
 		
 		// Applying the delta to another object lets a child wrap by moving its parent.
-		effectedGo.transform.position += deltaPos;
+		affectedGo.transform.position += deltaPos;
 	}
 }
