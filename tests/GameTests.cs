@@ -3,12 +3,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One short test a job, through the example's level and the stand-in's frames. The engine is
-/// static, so the tests share one class and run one at a time.
+/// Plays the example's level through the stand-in's frames. The engine is static, so the tests
+/// share one class and run one at a time.
 /// </summary>
-public class JobTests
+public class GameTests
 {
-	public JobTests()
+	public GameTests()
 	{
 		Engine.Clear();
 		Engine.levelBuilder = Level.Build;
